@@ -92,7 +92,7 @@ public class Scene
 	public string State() {
 		Transform env = environment.transform;
 		bool shown = env.gameObject.GetComponentsInChildren<Renderer>(true).All(r => r.enabled);
-		return FormattableString.Invariant($"camera {(arCamera.activeSelf ? "AR" : "second")} ({Icon("cameraImage")}) | mania {OnOff(mania.activeSelf)} ({Icon("maniaImage")}) | korumaYuzey {OnOff(korumaYuzey.activeSelf)} ({Icon("korumaYuzeyImage")}) | signals {OnOff(signals[0].activeSelf)} ({Icon("signalsImage")}) | environment scale {env.localScale} parent {env.parent?.gameObject.name ?? "none"} rotation {env.rotation.eulerAngles} renderers {OnOff(shown)} | logo y {logo.anchoredPosition.y} | path {(CoordinateReader.instance.isPlaying ? "playing" : "paused")} ({Icon("playImage")}) | plane {plane.transform.localPosition}");
+		return FormattableString.Invariant($"camera {(arCamera.activeSelf ? "AR" : "second")} ({Icon("cameraImage")}) | mania {OnOff(mania.activeSelf)} ({Icon("maniaImage")}) | korumaYuzey {OnOff(korumaYuzey.activeSelf)} ({Icon("korumaYuzeyImage")}) | signals {OnOff(signals[0].activeSelf)} ({Icon("signalsImage")}) | environment scale {env.localScale} parent {env.parent?.gameObject.name ?? "none"} rotation {env.rotation.eulerAngles} renderers {OnOff(shown)} colliders {OnOff(env.gameObject.GetComponentsInChildren<Collider>(true).All(c => c.enabled))} | logo y {logo.anchoredPosition.y} | path {(CoordinateReader.instance.isPlaying ? "playing" : "paused")} ({Icon("playImage")}) | plane {plane.transform.localPosition}");
 	}
 
 	private string Icon(string image) => images[image].texture.name;

@@ -215,6 +215,9 @@ public class UIController : MonoBehaviour
 		foreach (Canvas canvas in canvasComponents) {
 			canvas.enabled = true;
 		}
+		foreach (Collider collider in colliderComponents) {
+			collider.enabled = true;
+		}
 		// Detached from the tracked image so it no longer follows it. SetParent keeps the world
 		// pose.
 		allEnvironment.transform.SetParent(null);

@@ -74,6 +74,7 @@ public class SceneTests
 		Assert.Equal(Vector3.one, env.localScale);
 		Assert.True(env.gameObject.GetComponentsInChildren<Renderer>(true).All(r => r.enabled));
 		Assert.True(env.gameObject.GetComponentsInChildren<Canvas>(true).All(c => c.enabled));
+		Assert.True(env.gameObject.GetComponentsInChildren<Collider>(true).All(c => c.enabled));
 		Assert.False(ObjectRotateController.instance.rotateEnabled || scene.arCamera.activeSelf || scene.signals[0].activeSelf);
 		Assert.True(CoordinateReader.instance.isPlaying && scene.mania.activeSelf);
 		Assert.Equal(new[] { "arCameraSprite", "pauseSprite", "maniaOnSprite", "signalsOffSprite" }, Icons("cameraImage", "playImage", "maniaImage", "signalsImage"));
