@@ -128,10 +128,10 @@ public class UIController : MonoBehaviour
 		if (korumaYuzey.activeSelf) {
 			setKorumaYuzeyOff();
 		} else {
-			setKroumaYuzeyOn();
+			setKorumaYuzeyOn();
 		}
 	}
-	private void setKroumaYuzeyOn() {
+	private void setKorumaYuzeyOn() {
 		korumaYuzey.SetActive(true);
 		korumaYuzeyImage.texture = korumaYuzeyOnSprite;
 	}
@@ -239,7 +239,7 @@ public class UIController : MonoBehaviour
 		arCamera.SetActive(true);
 		setManiaOn();
 		setSignalsOn();
-		setKroumaYuzeyOn();
+		setKorumaYuzeyOn();
 		cameraImage.texture = secondCameraSprite;
 	}
 
