@@ -12,7 +12,7 @@ public class UIController : MonoBehaviour
 	private GameObject allEnvironment;
 	[SerializeField]
 	private GameObject justEnvironment;
-	private Transform justEnvParent;
+	private Transform allEnvParent;
 	private Quaternion justEnvInitRotation;
 	private Quaternion allEnvInitRotation;
 	private Vector3 justEnvInitScale;
@@ -90,7 +90,7 @@ public class UIController : MonoBehaviour
 		// scale becomes (2.4, 2.4, 2.4).
 		initScale = allEnvironment.transform.localScale.x;
 		// Restored as the parent when returning to the AR view.
-		justEnvParent = allEnvironment.transform.parent;
+		allEnvParent = allEnvironment.transform.parent;
 		allEnvInitRotation = allEnvironment.transform.rotation;
 		allEnvInitScale = allEnvironment.transform.localScale;
 
@@ -235,7 +235,7 @@ public class UIController : MonoBehaviour
 		ObjectRotateController.instance.rotateEnabled = true;
 		secondCamera.SetActive(false);
 		// Reattached so the scene follows the tracked image again.
-		allEnvironment.transform.SetParent(justEnvParent);
+		allEnvironment.transform.SetParent(allEnvParent);
 		arCamera.SetActive(true);
 		setManiaOn();
 		setSignalsOn();
